@@ -1,0 +1,8 @@
+namespace DSystem.Pool
+{
+    public interface IPoolObjectEventHandler
+    {
+        void Initialize();
+        void Release();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Doozy.Engine.Nody.Models
+{
+    public enum SocketDirection { Input, Output }
+}

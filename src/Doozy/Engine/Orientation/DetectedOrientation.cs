@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Doozy.Engine.Orientation
+{
+    public enum DetectedOrientation { Unknown, Portrait, Landscape }
+}

@@ -1,0 +1,10 @@
+using System.Collections;
+
+namespace Dranonor
+{
+    public interface ISceneBase
+    {
+        IEnumerator Out();
+        IEnumerator Exit();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Dranonor
+{
+    public interface IState
+    {
+        void OnEnter();
+        void OnExit();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dranonor
+{
+    public abstract class SceneParam
+    {
+        public abstract string SceneName { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// IFade
+/// ネームスペース無しです。ロードの関係で必要
+/// </summary>
+
+public interface IFade
+{
+    float Range { get; set; }
+}

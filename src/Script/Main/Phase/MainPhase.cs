@@ -1,0 +1,10 @@
+using Dranonor;
+using Script.Main.View;
+using UnityEngine;
+
+namespace Script.Main.Phase
+{
+	public class MainPhase : APhaseBase
+	{
+	}
+}
