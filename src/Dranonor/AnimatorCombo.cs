@@ -68,6 +68,7 @@ namespace Dranonor
             ComboData comboData = _comboDatas[_counter];
             _loopCnt = 0;
             _animator.Play(comboData.AnimeName,comboData.Layer);
+            comboData.Param?.StartAction?.Invoke();
         }
 
         public void CheckUpdate()

@@ -6,6 +6,7 @@ using Dranonor.AudioManager;
 using Dranonor.Class.Audio;
 using Dranonor.Extensions;
 using Dranonor.Extensions.UnityEngine;
+using Dranonor.Sound;
 using Script.Addressable;
 using UnityEngine;
 using UnityEngine.Audio;

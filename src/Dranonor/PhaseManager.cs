@@ -44,9 +44,6 @@ namespace Dranonor
         {
             // フェーズが設定されていなかったら何もしないよ
             _phase?.PhaseUpdate();
-
-            // 子供達以下にも送られたものを
-            _phase?.PhaseManager.Update();
         }
 
         // あとでUpdate
@@ -54,9 +51,6 @@ namespace Dranonor
         {
             // フェーズが設定されていなかったら何もしないよ
             _phase?.PhaseFixedUpdate();
-
-            // 子供達以下にも送られたものを
-            _phase?.PhaseManager.FixedUpdate();
         }
 
         // あとでUpdate
@@ -64,9 +58,6 @@ namespace Dranonor
         {
             // フェーズが設定されていなかったら何もしないよ
             _phase?.PhaseLateUpdate();
-
-            // 子供達以下にも送られたものを
-            _phase?.PhaseManager.LateUpdate();
         }
     }
 }

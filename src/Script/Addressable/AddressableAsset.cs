@@ -132,11 +132,11 @@ namespace Script.Addressable
 				if (handle.Result != null)
 				{
 					_results = handle.Result.ToList();
-					onCompleted?.Invoke(_results, this);
 					releaseAction = () =>
 					{
 						Addressables.Release(load);
 					};
+					onCompleted?.Invoke(_results, this);
 				}
 				else
 				{
@@ -181,11 +181,11 @@ namespace Script.Addressable
 				if (handle.Result != null)
 				{
 					_result = handle.Result;
-					onCompleted?.Invoke(_result, this);
 					releaseAction = () =>
 					{
 						Addressables.Release(load);
 					};
+					onCompleted?.Invoke(_result, this);
 				}
 				else
 				{

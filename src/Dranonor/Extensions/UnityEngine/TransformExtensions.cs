@@ -16,7 +16,7 @@ namespace Dranonor.Extensions.UnityEngine
 				return;
 			}
 			var referenceIndex = reference.GetSiblingIndex();
-			self.SetSiblingIndex(referenceIndex + 1);
+			self.SetSiblingIndex(referenceIndex + (self.GetSiblingIndex() < referenceIndex ? 0 : 1));
 		}
 
 		/// <summary>
