@@ -112,6 +112,10 @@ namespace Dranonor.Tests
             int inits = 0, releases = 0;
             a.onInitializedAction = () => inits++;
             a.onReleasedAction = () => releases++;
+            int stopped = 0;
+            a.onParticleSystemStoppedAction = () => stopped++;
+            a.gameObject.AddComponent<ParticleSystem>().Stop();
+            Assert.Equal(1, stopped);
             manager.Release(a);
             Assert.False(a.gameObject.activeSelf);
             Assert.Equal((1, 1), (a.released, releases));

@@ -393,7 +393,7 @@ namespace Dranonor.Class.Audio
             if (!audioSource.loop) return;
             foreach (BGMLoop bgmLoop in BGMLoops)
             {
-                if (bgmLoop.name != audioSource.name) continue;
+                if (audioSource.clip == null || bgmLoop.name != audioSource.clip.name) continue;
                 if (audioSource.time >= bgmLoop.loopEndTime)
                 {
                     audioSource.time = bgmLoop.loopStartTime;
