@@ -14,7 +14,7 @@ namespace Dranonor
             float ckTime = 0;
             while (ckTime < sec)
             {
-                ckTime += Time.deltaTime * Time.timeScale;
+                ckTime += Time.deltaTime;
                 yield return null;
             }
         }

@@ -28,7 +28,7 @@ namespace UnityEngine
         {
             if (info.Kind != JsonTypeInfoKind.Object) return;
             info.Properties.Clear();
-            foreach (var field in Serializer.SerializedFields(info.Type).Reverse())
+            foreach (var field in Serializer.SerializedFields(info.Type).GroupBy(f => f.DeclaringType).Reverse().SelectMany(g => g))
             {
                 var f = field;
                 var property = info.CreateJsonPropertyInfo(f.FieldType, f.Name);

@@ -45,7 +45,7 @@ namespace Dranonor.View
         private void Update()
         {
             //シーン読み込み中は呼ばないように
-            if (N_SceneManager.IsApply) return;
+            if (!N_SceneManager.IsApply) return;
 
             NUpdate();
 

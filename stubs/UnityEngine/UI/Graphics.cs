@@ -149,7 +149,6 @@ namespace UnityEngine.UI
         public int bottom { get => m_Bottom; set => m_Bottom = value; }
     }
 
-    /// <summary>Holds its padding and spacing; the stand-in lays nothing out.</summary>
     [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour
     {
@@ -162,6 +161,8 @@ namespace UnityEngine.UI
         }
     }
 
+    /// <summary>Each frame in LateUpdate (a canvas lays out before it draws), stacks its active children from its top
+    /// left, inside the padding and apart by the spacing; the children keep their sizes.</summary>
     public class VerticalLayoutGroup : LayoutGroup
     {
         [SerializeField] private float m_Spacing;
@@ -170,6 +171,19 @@ namespace UnityEngine.UI
         {
             get => m_Spacing;
             set => m_Spacing = value;
+        }
+
+        private void LateUpdate()
+        {
+            var area = ((RectTransform)transform).rect;
+            var top = area.yMax - m_Padding.top;
+            foreach (Transform t in transform)
+            {
+                if (!(t is RectTransform child) || !child.gameObject.activeSelf) continue;
+                var r = child.rect;
+                child.localPosition = new Vector3(area.xMin + m_Padding.left - r.xMin, top - r.yMax, child.localPosition.z);
+                top -= r.height + m_Spacing;
+            }
         }
     }
 }

@@ -107,7 +107,7 @@ namespace Dranonor.Extensions.UnityEngine.UI
 
             if (vGrp != null)
             {
-                pos -= vGrp.padding.bottom;
+                pos += align == 1f ? vGrp.padding.top : -vGrp.padding.bottom;
             }
 
             // 中央寄せにするための位置調整を計算

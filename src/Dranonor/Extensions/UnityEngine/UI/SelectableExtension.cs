@@ -120,6 +120,7 @@ namespace Dranonor.Extensions.UnityEngine.UI
                         if (navigateSetParam.LeftSelectable != null) n.selectOnLeft = navigateSetParam.LeftSelectable;
                         //右方移動
                         if (selList[i].Count > 1) n.selectOnRight = selList[i][j + 1];
+                        else if (navigateSetParam.RightSelectable != null) n.selectOnRight = navigateSetParam.RightSelectable;
                     }
                     else if (j == selList[i].Count - 1)
                     {
