@@ -10,3 +10,7 @@ namespace UnityEngine.Networking
 namespace UnityEngine.Assertions
 {
 }
+
+namespace UnityEngine.Serialization
+{
+}

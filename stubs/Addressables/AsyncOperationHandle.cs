@@ -14,7 +14,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
             m_Operation = operation;
         }
 
-        public bool IsDone => m_Operation.m_IsDone;
         public TObject Result => m_Operation.m_Result;
         public Task<TObject> Task => m_Operation.m_Source.Task;
 

@@ -44,14 +44,11 @@ namespace UnityEngine
         internal int m_FullPathHash;
         internal int m_ShortNameHash;
         internal float m_NormalizedTime;
-        internal float m_Length;
         internal bool m_Loop;
 
         public int fullPathHash => m_FullPathHash;
-        public int shortNameHash => m_ShortNameHash;
         /// <summary>The integer part counts the loops played; it grows past 1 for states that do not loop too.</summary>
         public float normalizedTime => m_NormalizedTime;
-        public float length => m_Length;
         public bool loop => m_Loop;
 
         /// <summary>True for the state's name or its full path ("Base Layer.Name").</summary>
@@ -150,7 +147,6 @@ namespace UnityEngine
                 m_FullPathHash = StringToHash(LayerName + "." + state.m_Name),
                 m_ShortNameHash = StringToHash(state.m_Name),
                 m_NormalizedTime = m_NormalizedTime,
-                m_Length = state.Length,
                 m_Loop = state.Loop,
             };
         }

@@ -42,31 +42,6 @@ namespace UnityEngine
         public override bool keepWaiting => m_Predicate();
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    /// <summary>Waits the given seconds of game time.</summary>
-    public sealed class WaitForSeconds : CustomYieldInstruction
-    {
-        private readonly float m_End;
-
-        public WaitForSeconds(float seconds)
-        {
-            m_End = Time.time + seconds;
-        }
-
-        public override bool keepWaiting => Time.time < m_End;
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_IsDone;
@@ -76,7 +51,6 @@ namespace UnityEngine
         public bool isDone => m_IsDone;
         public float progress => m_Progress;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed
         {

@@ -41,7 +41,6 @@ namespace UnityEngine.EventSystems
         }
 
         internal EventSystem currentInputModule { get; }
-        public GameObject selectedObject => EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
     }
 
     public class PointerEventData : BaseEventData
@@ -54,7 +53,6 @@ namespace UnityEngine.EventSystems
         public Vector2 pressPosition { get; set; }
         public GameObject pointerPress { get; set; }
         public GameObject rawPointerPress { get; set; }
-        public Camera pressEventCamera { get; set; }
     }
 
     public interface IEventSystemHandler

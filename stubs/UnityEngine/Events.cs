@@ -13,20 +13,14 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        [NonSerialized] internal List<Delegate> m_Listeners = new List<Delegate>();
+        internal readonly List<Delegate> Listeners = new List<Delegate>();
 
-        internal List<Delegate> Listeners => m_Listeners ??= new List<Delegate>();
-
-        public void RemoveAllListeners() => Listeners.Clear();
-
-        public int GetListenerCount() => Listeners.Count;
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Listeners.Add(call);
-        public void RemoveListener(UnityAction call) => Listeners.Remove(call);
 
         public void Invoke()
         {
@@ -38,7 +32,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Listeners.Remove(call);
 
         public void Invoke(T0 arg0)
         {

@@ -142,10 +142,7 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
-
-        public int depth { get; set; }
 
         /// <summary>What the last blit drew here: the source and the material it went through.</summary>
         internal Texture m_BlitSource;

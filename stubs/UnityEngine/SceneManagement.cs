@@ -37,8 +37,6 @@ namespace UnityEngine.SceneManagement
         public string name => m_Data?.m_Name;
         public bool isLoaded => m_Data != null && m_Data.m_IsLoaded;
         public int handle => m_Data?.m_Handle ?? 0;
-        public int rootCount => m_Data?.m_Roots.Count ?? 0;
-        public bool IsValid() => m_Data != null;
 
         public GameObject[] GetRootGameObjects() => m_Data == null ? new GameObject[0] : m_Data.m_Roots.ToArray();
 

@@ -90,9 +90,6 @@ namespace UnityEngine
             siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
         }
 
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
         public Transform Find(string name) => m_Children.FirstOrDefault(c => c.name == name);
 
         public IEnumerator GetEnumerator() => m_Children.ToList().GetEnumerator();
@@ -172,16 +169,6 @@ namespace UnityEngine
                 m_AnchoredPosition = (Vector2)value - AnchorReference;
                 m_LocalPosition = new Vector3(0, 0, value.z);
             }
-        }
-
-        /// <summary>Corners in world space: bottom left, top left, top right, bottom right.</summary>
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            var r = rect;
-            fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
         }
     }
 }

@@ -95,13 +95,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Mask : UIBehaviour
     {
-        [SerializeField] private bool m_ShowMaskGraphic = true;
-
-        public bool showMaskGraphic
-        {
-            get => m_ShowMaskGraphic;
-            set => m_ShowMaskGraphic = value;
-        }
     }
 
     [RequireComponent(typeof(Canvas))]
