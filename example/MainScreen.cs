@@ -29,13 +29,14 @@ namespace Example
             EngineHost.LoadFirstScene(SceneName.Main);
         }
 
-        public static void Register()
+        /// <summary>The build holds an end clip for the first endClips slots.</summary>
+        public static void Register(int endClips = 3)
         {
             var bgm = EngineHost.CreateAudioClip("BGM", BgmLength);
             for (int i = 1; i <= 3; i++)
             {
                 EngineHost.RegisterResource("Movie/Movie_" + i, EngineHost.CreateVideoClip("Movie_" + i, MovieLength));
-                EngineHost.RegisterResource("Movie/Movie_End_" + i, EngineHost.CreateVideoClip("Movie_End_" + i, MovieLength));
+                if (i <= endClips) EngineHost.RegisterResource("Movie/Movie_End_" + i, EngineHost.CreateVideoClip("Movie_End_" + i, MovieLength));
             }
             EngineHost.RegisterAddressable(AddPath._Main.Audio.BGM._BGM, bgm);
             var loops = ScriptableObject.CreateInstance<BgmLoopScrObj>();

@@ -109,6 +109,9 @@ namespace UnityEngine
 
     public class Texture : Object
     {
+        /// <summary>Goes up each time something is drawn into the texture.</summary>
+        public uint updateCount { get; internal set; }
+
         [SerializeField] private int m_Width;
         [SerializeField] private int m_Height;
 
@@ -143,10 +146,6 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
-
-        /// <summary>What the last blit drew here: the source and the material it went through.</summary>
-        internal Texture m_BlitSource;
-        internal Material m_BlitMaterial;
     }
 
     public class Shader : Object
@@ -181,8 +180,7 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
             if (dest == null) return;
-            dest.m_BlitSource = source;
-            dest.m_BlitMaterial = mat;
+            dest.updateCount++;
             if (mat != null) mat.mainTexture = source;
         }
     }

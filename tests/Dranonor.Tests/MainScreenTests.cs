@@ -8,9 +8,10 @@ namespace Dranonor.Tests
 {
     public class MainScreenTests : EngineTest
     {
-        private static MainSceneBase Boot()
+        private static MainSceneBase Boot(int endClips = 3)
         {
-            MainScreen.Start();
+            MainScreen.Register(endClips);
+            EngineHost.LoadFirstScene(SceneName.Main);
             for (int i = 0; i < 600 && !N_SceneManager.IsIn; i++) EngineHost.Step();
             EngineHost.Step();
             return Object.FindObjectOfType<MainSceneBase>();
@@ -44,11 +45,7 @@ namespace Dranonor.Tests
         [Fact]
         public void J2_VideoButton_ShowsItsVideo_EndClipFollows_NoEndClipKeepsClip()
         {
-            MainScreen.Register();
-            Object.Destroy(Resources.Load("Movie/Movie_End_3"));
-            EngineHost.LoadFirstScene(SceneName.Main);
-            for (int i = 0; i < 600 && !N_SceneManager.IsIn; i++) EngineHost.Step();
-            var main = Object.FindObjectOfType<MainSceneBase>();
+            var main = Boot(endClips: 2);
 
             // Behind the trial blocker: the handlers are called directly.
             main.uiButtons[1].Button.onClick.Invoke();

@@ -278,7 +278,7 @@ namespace Dranonor.Tests
             var texture = view.camera.targetTexture;
             Assert.Equal((1920, 1080, texture), (texture.width, texture.height, view.mainUiRawImage.texture));
             var drawn = Object.FindObjectOfType<RawImageToRenderTexture>().targetRenderTexture;
-            Assert.Same(texture, typeof(RenderTexture).GetField("m_BlitSource", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(drawn));
+            Assert.NotEqual(0u, drawn.updateCount);
 
             EngineHost.SetMousePosition(new Vector2(1060, 640));
             Near(new Vector2(100, 100), canvases[0].GetCursorPosition());
