@@ -13,8 +13,25 @@ public class N_Fade : MonoBehaviour
     private RawImage _rawImage;
     private Coroutine _fadeCoroutine;
 
-    private IFade Fade => _fade ??= GetComponent<IFade>();
-    private RawImage RawImage => _rawImage != null ? _rawImage : _rawImage = GetComponent<RawImage>();
+    private IFade Fade
+    {
+        get
+        {
+            if ((_fade as UnityEngine.Object) == null)
+                _fade = GetComponent<IFade>();
+            return _fade;
+        }
+    }
+
+    private RawImage RawImage
+    {
+        get
+        {
+            if (_rawImage == null)
+                _rawImage = GetComponent<RawImage>();
+            return _rawImage;
+        }
+    }
 
     public void Fade_Color(Color color)
     {

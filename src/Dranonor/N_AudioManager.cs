@@ -127,8 +127,7 @@ namespace Dranonor
             set
             {
                 _masterMuteFlg = value;
-                var db = _masterMuteFlg ? -80 : 0;
-                audioMixer.SetFloat(MixerName.Master,db);
+                MasterVolume = _masterVolume;
             }
         }
         public float BGMVolume
@@ -157,8 +156,7 @@ namespace Dranonor
             set
             {
                 _bgmMuteFlg = value;
-                var db = _bgmMuteFlg ? -80 : 0;
-                audioMixer.SetFloat(MixerName.BGM,db);
+                BGMVolume = _bgmVolume;
             }
         }
         public float SeVolume
@@ -186,8 +184,7 @@ namespace Dranonor
             set
             {
                 _seMuteFlg = value;
-                var db = _seMuteFlg ? -80 : 0;
-                audioMixer.SetFloat(MixerName.SE,db);
+                SeVolume = _seVolume;
             }
         }
         
@@ -216,8 +213,7 @@ namespace Dranonor
             set
             {
                 _voiceMuteFlg = value;
-                var db = _voiceMuteFlg ? -80 : 0;
-                audioMixer.SetFloat(MixerName.Voice,db);
+                VoiceVolume = _voiceVolume;
             }
         }
         

@@ -47,6 +47,7 @@ namespace Dranonor
         
         private void Start()
         {
+            StartVoid();
             Presenters = GetComponentsInChildren<NScenePresenter>().ToList();
             
             PrecentersInitialize();

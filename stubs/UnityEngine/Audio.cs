@@ -46,7 +46,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>While playing, time advances by game time times pitch; at the clip's end a non-looping source stops
+    /// <summary>While playing, time advances by real (unscaled) time times pitch; at the clip's end a non-looping source stops
     /// with time 0 and a looping one wraps.</summary>
     public sealed class AudioSource : Behaviour
     {
@@ -119,7 +119,7 @@ namespace UnityEngine
         private void Update()
         {
             if (!m_IsPlaying || m_Clip == null) return;
-            m_Time += Time.deltaTime * m_Pitch;
+            m_Time += Time.unscaledDeltaTime * m_Pitch;
             if (m_Time < m_Clip.length) return;
             if (m_Loop && m_Clip.length > 0) m_Time = Mathf.Repeat(m_Time, m_Clip.length);
             else Stop();

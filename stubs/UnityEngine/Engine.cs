@@ -35,6 +35,7 @@ namespace UnityEngine
         internal string Name;
         internal LoadSceneMode Mode;
         internal SceneData Unload;
+        internal SceneData Load;
         internal AsyncOperation Operation;
         internal int DueFrame;
     }
@@ -505,7 +506,7 @@ namespace UnityEngine
 
         internal static void QueueLoad(string name, LoadSceneMode mode, AsyncOperation operation)
         {
-            s.SceneOperations.Add(new SceneOperation { Name = name, Mode = mode, Operation = operation, DueFrame = Time.frameCount + 1 });
+            s.SceneOperations.Add(new SceneOperation { Name = name, Mode = mode, Load = NewScene(name), Operation = operation, DueFrame = Time.frameCount + 1 });
         }
 
         internal static void QueueUnload(SceneData scene, AsyncOperation operation)
@@ -513,13 +514,14 @@ namespace UnityEngine
             s.SceneOperations.Add(new SceneOperation { Unload = scene, Operation = operation, DueFrame = Time.frameCount + 1 });
         }
 
-        /// <summary>Builds a registered scene: its objects get Reset as the editor did, then Awake and OnEnable once all of it is built.</summary>
-        internal static SceneData LoadNow(string name, LoadSceneMode mode)
+        /// <summary>Builds a registered scene (into the not yet loaded scene a queued load made): its objects get Reset as the
+        /// editor did, then Awake and OnEnable once all of it is built.</summary>
+        internal static SceneData LoadNow(string name, LoadSceneMode mode, SceneData data = null)
         {
             if (mode == LoadSceneMode.Single)
-                foreach (var scene in s.Scenes.ToList())
+                foreach (var scene in s.Scenes.Where(x => x.m_IsLoaded).ToList())
                     UnloadNow(scene);
-            var data = NewScene(name);
+            data ??= NewScene(name);
             var previous = s.Building;
             s.Building = data;
             s.Hold++;
@@ -546,7 +548,7 @@ namespace UnityEngine
                 DestroyGameObject(root);
             scene.m_IsLoaded = false;
             s.Scenes.Remove(scene);
-            if (s.ActiveScene == scene) s.ActiveScene = s.Scenes.FirstOrDefault();
+            if (s.ActiveScene == scene) s.ActiveScene = s.Scenes.FirstOrDefault(x => x.m_IsLoaded);
         }
 
         private static void ProcessSceneOperations()
@@ -564,7 +566,7 @@ namespace UnityEngine
                 op.Operation.m_Progress = 0.9f;
                 if (!op.Operation.allowSceneActivation) break;
                 s.SceneOperations.Remove(op);
-                LoadNow(op.Name, op.Mode);
+                LoadNow(op.Name, op.Mode, op.Load);
                 op.Operation.Finish();
             }
         }

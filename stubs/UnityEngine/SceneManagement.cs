@@ -50,6 +50,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
+        /// <summary>Counts the scenes still loading or unloading too; a loading scene is not isLoaded until done.</summary>
         public static int sceneCount => Engine.s.Scenes.Count;
 
         public static Scene GetSceneAt(int index) => new Scene(Engine.s.Scenes[index]);

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading.Tasks;
 using Dranonor.Audio;
 using Dranonor.Audio.Param;
 using Dranonor.Sound;
@@ -102,6 +103,16 @@ namespace Dranonor.Tests
             Assert.Contains("<color=#FFEB04FF>該当ファイルが存在しません：パス：Audio/None</color>", Log);
             Assert.False(bgm.isPlaying);
             Assert.DoesNotContain("Error", Log);
+
+            // All 10 voice sources held by characters: a known one keeps its source, a new one still plays.
+            for (int i = 2; i <= 10; i++) m.Voice.Play(EngineHost.CreateAudioClip("v" + i, 2f), new PlayParam { ID = "chara" + i });
+            var full = Task.Run(() =>
+            {
+                m.Voice.Play(EngineHost.CreateAudioClip("again", 2f), new PlayParam { ID = "chara1" });
+                m.Voice.Play(EngineHost.CreateAudioClip("v11", 2f), new PlayParam { ID = "chara11" });
+            });
+            Assert.True(full.Wait(5000));
+            Assert.Equal(("again", "v11"), (m.Voice.GetPlayName("chara1"), m.Voice.GetPlayName("chara11")));
         }
 
         [Fact]
@@ -186,9 +197,10 @@ namespace Dranonor.Tests
         public void LoopPoints_FromResourcesAndAddressable_JumpBack_StoppedSourceSafe()
         {
             var m = Boot();
-            m.BGM.Play(Res("Bgm1"));
+            m.BGM.Play(Res("Bgm1"), new PlayParam { TimeScaleFlg = true });
             var bgm = Sources("Bgm1").Single();
-            EngineHost.Run(4.5f);
+            Time.timeScale = 0.5f;
+            EngineHost.Run(9f);
             Assert.InRange(bgm.time, 1.45f, 1.55f);
 
             m.BGM.Stop();
@@ -218,6 +230,8 @@ namespace Dranonor.Tests
             m = Boot();
             Assert.Equal((0.5f, 0.25f, true), (m.MasterVolume, m.SeVolume, m.VoiceMute));
             Assert.Equal(new[] { -20f, 0f, -30f, -80f }, Db());
+            m.VoiceMute = false;
+            Assert.Equal(-12f, Db()[3], 3);
         }
 
         [Fact]

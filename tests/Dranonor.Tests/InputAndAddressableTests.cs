@@ -84,6 +84,7 @@ namespace Dranonor.Tests
             public IEnumerator Load(string path)
             {
                 yield return AddressableAsset.Initialize();
+                if (!AddressableAsset.Exist(path)) yield break;
                 var load = AddressableAsset<AudioClip>.LoadAsync(path);
                 yield return load;
                 Clip = load.Result;
@@ -96,9 +97,12 @@ namespace Dranonor.Tests
             var hit = EngineHost.CreateAudioClip("hit", 1f);
             EngineHost.RegisterAddressable("Audio/Se/Hit", hit, "se");
             var loader = new GameObject("Loader").AddComponent<Loader>();
+            var second = new GameObject("Second").AddComponent<Loader>();
             loader.StartCoroutine(loader.Load("Audio/Se/Hit"));
+            second.StartCoroutine(second.Load("Audio/Se/Hit"));
             EngineHost.Step(4);
             Assert.Same(hit, loader.Clip);
+            Assert.Same(hit, second.Clip);
             Assert.True(AddressableAsset.Exist("Audio/Se/ Hit"));
             Assert.False(AddressableAsset.Exist("Audio/Se/Miss"));
 

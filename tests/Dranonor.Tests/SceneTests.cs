@@ -26,10 +26,11 @@ namespace Dranonor.Tests
     public abstract class RecordingScene<T> : SceneBase<T> where T : SceneParam, new()
     {
         public T applied;
-        public int updates;
+        public int starts, updates;
 
         private void Rec(string what) => SceneTests.Rec(name + " " + what);
         public override void AwakeVoid() => Rec("load" + (SceneTests.Loading != null && SceneTests.Loading.activeSelf ? " (loading shown)" : ""));
+        public override void StartVoid() => starts++;
         public override void UpdateVoid() => updates++;
         private void OnDestroy() => Rec("unload");
 
@@ -235,7 +236,6 @@ namespace Dranonor.Tests
 
             NSceneManager.LoadSceneIfNotAlreadyLoaded(N_SceneManager.CommonSceneName);
             NSceneManager.LoadSceneIfNotAlreadyLoaded("SceneB");
-            EngineHost.Step();
             NSceneManager.LoadSceneIfNotAlreadyLoaded("SceneB");
             EngineHost.Step();
             var names = Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name).ToList();
@@ -288,7 +288,7 @@ namespace Dranonor.Tests
             var a = Boot();
             var presenter = Object.FindObjectOfType<PresA>();
             var view = Object.FindObjectOfType<Ticker>();
-            Assert.Equal(1, presenter.inits);
+            Assert.Equal((1, 1), (presenter.inits, a.starts));
             Assert.Same(presenter, a.GetP<PresA>());
             Assert.Same(presenter, NScenePresenter.Get<PresA>(view));
             var error = Assert.Throws<Exception>(() => { NScenePresenter.Get<PresB>(view); });

@@ -56,6 +56,7 @@ namespace Script.Addressable
 
 			if (_initializeWait)
 			{
+				yield return new WaitWhile(() => !_isInitialized);
 				yield break;
 			}
 

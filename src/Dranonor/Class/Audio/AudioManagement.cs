@@ -195,7 +195,7 @@ namespace Dranonor.Class.Audio
             else
             {
                 // 未使用のAudioComponentを探す
-                while (_audioComponents[_counter].ID != "")
+                for (int i = 0; i < _audioComponents.Count && _audioComponents[_counter].ID != ""; i++)
                 {
                     _counter++;
                     if (_audioComponents.Count <= _counter)
