@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
 using Dranonor.Audio;
 using Dranonor.Audio.Param;
 using Dranonor.Sound;
@@ -106,12 +106,13 @@ namespace Dranonor.Tests
 
             // All 10 voice sources held by characters: a known one keeps its source, a new one still plays.
             for (int i = 2; i <= 10; i++) m.Voice.Play(EngineHost.CreateAudioClip("v" + i, 2f), new PlayParam { ID = "chara" + i });
-            var full = Task.Run(() =>
+            var full = new Thread(() =>
             {
                 m.Voice.Play(EngineHost.CreateAudioClip("again", 2f), new PlayParam { ID = "chara1" });
                 m.Voice.Play(EngineHost.CreateAudioClip("v11", 2f), new PlayParam { ID = "chara11" });
-            });
-            Assert.True(full.Wait(5000));
+            }) { IsBackground = true };
+            full.Start();
+            Assert.True(full.Join(5000));
             Assert.Equal(("again", "v11"), (m.Voice.GetPlayName("chara1"), m.Voice.GetPlayName("chara11")));
         }
 
