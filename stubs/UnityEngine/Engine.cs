@@ -32,7 +32,6 @@ namespace UnityEngine
 
     internal sealed class SceneOperation
     {
-        internal string Name;
         internal LoadSceneMode Mode;
         internal SceneData Unload;
         internal SceneData Load;
@@ -506,7 +505,7 @@ namespace UnityEngine
 
         internal static void QueueLoad(string name, LoadSceneMode mode, AsyncOperation operation)
         {
-            s.SceneOperations.Add(new SceneOperation { Name = name, Mode = mode, Load = NewScene(name), Operation = operation, DueFrame = Time.frameCount + 1 });
+            s.SceneOperations.Add(new SceneOperation { Mode = mode, Load = NewScene(name), Operation = operation, DueFrame = Time.frameCount + 1 });
         }
 
         internal static void QueueUnload(SceneData scene, AsyncOperation operation)
@@ -566,7 +565,7 @@ namespace UnityEngine
                 op.Operation.m_Progress = 0.9f;
                 if (!op.Operation.allowSceneActivation) break;
                 s.SceneOperations.Remove(op);
-                LoadNow(op.Name, op.Mode, op.Load);
+                LoadNow(op.Load.m_Name, op.Mode, op.Load);
                 op.Operation.Finish();
             }
         }
