@@ -30,6 +30,11 @@ public static class Rigidbody2DExtension
                 {
                         velocity2D = rigidbody2D.gameObject.AddComponent<Velocity2DTmp>();
                 }
+                else if (velocity2D.enabled)
+                {
+                        return;
+                }
+                velocity2D.enabled = true;
 
                 // Motion is saved before the body becomes Static, because the switch stops it.
                 velocity2D.Set(rigidbody2D);

@@ -42,8 +42,8 @@ namespace Dranonor
         {
             if (target != null)
             {
-                var xSize = _縦シンクロ == SyncroType.シンクロする ? target.sizeDelta.x : myRect.sizeDelta.x;
-                var ySize = _横シンクロ == SyncroType.シンクロする ? target.sizeDelta.y : myRect.sizeDelta.y;
+                var xSize = _横シンクロ == SyncroType.シンクロする ? target.sizeDelta.x : myRect.sizeDelta.x;
+                var ySize = _縦シンクロ == SyncroType.シンクロする ? target.sizeDelta.y : myRect.sizeDelta.y;
                 myRect.sizeDelta = new Vector2(xSize, ySize);
             }
         }

@@ -18,7 +18,7 @@ namespace Dranonor
 
                 var uObj = uObjType.InvokeMember("FindObjectFromInstanceID", bindFlag, null, null, new object[] { instanceId });
 
-                return uObj.GetType() == typeof(T) ? (T)uObj : default;
+                return uObj is T t ? t : default;
             }
             catch (Exception ex)
             {

@@ -18,6 +18,7 @@ namespace Dranonor
 		public OnAnimatorEvent OnStateMoveEvent;
 		public OnAnimatorEvent OnStateIKEvent;
 		public OnAnimatorEvent OnStateEndEvent;
+		private bool _befEnd;
 
 		public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 		{
@@ -35,13 +36,14 @@ namespace Dranonor
 			if (!stateInfo.loop)
 			{
 				//	ループステートでは無いのに一連が終わった場合OnStateEndを実行する
-				if (stateInfo.normalizedTime >= 1)
+				if (stateInfo.normalizedTime >= 1 && !_befEnd)
 				{
 					if (animator.GetCurrentAnimatorClipInfo(layerIndex).Length > 0)
 					{
 						OnStateEndEvent?.Invoke(animator, stateInfo, layerIndex);
 					}
 				}
+				_befEnd = stateInfo.normalizedTime >= 1;
 			}
 		}
 

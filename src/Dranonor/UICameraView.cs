@@ -25,6 +25,7 @@ namespace Dranonor
         {
             if (camera.targetTexture.width != Screen.width || camera.targetTexture.height != Screen.height)
             {
+                Destroy(camera.targetTexture);
                 SettingRenderTexture();
             }
         }

@@ -135,8 +135,9 @@ namespace Dranonor.Tests
             EngineHost.Run(0.6f);
             Assert.Equal((0f, false), (bgm.volume, bgm.isPlaying));
 
-            m.BGM.RePlay();
+            m.BGM.RePlay(new RePlayParam { MyVolume = 0.8f });
             Assert.True(bgm.isPlaying);
+            Assert.Equal(0.8f, bgm.volume);
             EngineHost.Run(3);
             m.BGM.Save();
             m.BGM.Play(Res("Bgm2"));

@@ -12,6 +12,20 @@ namespace Dranonor.Tests
 {
     public class HelpersTests : EngineTest
     {
+        public abstract class Item
+        {
+            private string _state;
+            public string Name;
+            protected Item(string state) => _state = state;
+            public string State => _state;
+        }
+
+        public class Lamp : Item
+        {
+            private Lamp() : base(null) { }
+            public Lamp(string state) : base(state) { }
+        }
+
         static Vector2 Dir(float degrees) => new Vector2(1, 0).RotateVector2(degrees);
 
         static GameObject Child(string name, GameObject parent)
@@ -89,6 +103,8 @@ namespace Dranonor.Tests
             var data = new PathData { Name = "n" };
             var dataCopy = data.DeepCopy();
             Assert.True(dataCopy != data && dataCopy.Name == "n" && dataCopy.PathDatas == data.PathDatas);
+            var lamp = new Lamp("on") { Name = "n" }.DeepCopy<Item>();
+            Assert.Equal(("n", "on"), (lamp.Name, lamp.State));
             Assert.Equal(new NGGId().ID + 1, new NGGId().ID);
 
             var audio = new ResoucesPathDatas();
@@ -226,6 +242,7 @@ namespace Dranonor.Tests
 
             Assert.Same(parent, NDataGet.FindObjectFromInstanceID<GameObject>(parent.GetInstanceID()));
             Assert.Null(NDataGet.FindObjectFromInstanceID<Transform>(parent.GetInstanceID()));
+            Assert.Same(parent.transform, NDataGet.FindObjectFromInstanceID<Component>(parent.transform.GetInstanceID()));
         }
 
         static Animator NewAnimator(params (string name, float length, bool loop, StateMachineBehaviour behaviour)[] states)
@@ -269,7 +286,7 @@ namespace Dranonor.Tests
             Assert.Equal(new[] { "idle exit", "attack enter", "attack update" }, log.Take(3));
             Assert.DoesNotContain("attack end", log);
             EngineHost.Run(0.2f);
-            Assert.True(log.Count(e => e == "attack end") > 1);
+            Assert.Equal(1, log.Count(e => e == "attack end"));
             animator.Play("Empty", 0);
             Assert.Equal("", animator.NowAnimeName());
         }

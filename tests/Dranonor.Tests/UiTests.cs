@@ -112,7 +112,7 @@ namespace Dranonor.Tests
             trigger.SetEventAction(EventTriggerType.PointerClick, _ => { });
             trigger.AddEventAction(EventTriggerType.Submit, _ => seen += "+");
             Submit(view);
-            Assert.Equal(("SUDU+", 5), (seen, trigger.triggers.Count));
+            Assert.Equal(("SUD!+", 5), (seen, trigger.triggers.Count));
             trigger.RemoveAllListener();
             Assert.Empty(trigger.triggers);
         }
@@ -188,6 +188,9 @@ namespace Dranonor.Tests
             var other = Ui("Other", canvas, -300, -200, 10, 10);
             other.MatchPositionTo(child);
             Assert.Equal(child.position, other.position);
+            panel.localScale = new Vector3(2, 2, 1);
+            Assert.Equal(new Vector2(1080, 630), child.GetCanvasAnchoredPostion());
+            panel.localScale = Vector3.one;
 
             var sync = Ui<ContainsSizeSynchro>("Sync", canvas, 0, 0, 10, 20);
             Set(sync, "target", panel);
@@ -199,7 +202,7 @@ namespace Dranonor.Tests
             string Shown() => fps[0].GetComponent<Text>().text + fps[1].GetComponent<TextMeshProUGUI>().text;
             EngineHost.FrameTime = 0.02f;
             EngineHost.Step();
-            Assert.Equal((new Vector2(400, 20), new Vector3(1, 4, 0), "FPS:50FPS:50"), (((RectTransform)sync.transform).sizeDelta, row.transform.GetChild(2).position, Shown()));
+            Assert.Equal((new Vector2(10, 300), new Vector3(1, 4, 0), "FPS:50FPS:50"), (((RectTransform)sync.transform).sizeDelta, row.transform.GetChild(2).position, Shown()));
             EngineHost.FrameTime = 1f / 120;
             EngineHost.Step();
             Assert.Equal("FPS:60FPS:60", Shown());
@@ -293,6 +296,7 @@ namespace Dranonor.Tests
 
             EngineHost.SetScreenSize(1440, 1080);
             EngineHost.Step();
+            Assert.True(texture == null);
             texture = view.camera.targetTexture;
             Assert.Equal((1440, 1080, texture), (texture.width, texture.height, view.mainUiRawImage.texture));
             Assert.Equal(Vector3.one * 0.75f, view.uiParticleParent.localScale);

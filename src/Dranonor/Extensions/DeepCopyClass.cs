@@ -11,12 +11,15 @@ namespace Dranonor.Extensions
 		/// </summary>
 		public static T DeepCopy<T>(this T self) where T : class
 		{
-			var copy = Activator.CreateInstance(typeof(T), true) as T;
-			var fields = self.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-
-			foreach (var f in fields)
+			var copy = Activator.CreateInstance(self.GetType(), true) as T;
+			for (var type = self.GetType(); type != null; type = type.BaseType)
 			{
-				f.SetValue(copy, f.GetValue(self));
+				var fields = type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+
+				foreach (var f in fields)
+				{
+					f.SetValue(copy, f.GetValue(self));
+				}
 			}
 			return copy;
 		}

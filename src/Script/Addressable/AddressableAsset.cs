@@ -142,6 +142,7 @@ namespace Script.Addressable
 				else
 				{
 					_results = null;
+					Addressables.Release(load);
 					onError?.Invoke();
 				}
 			};
@@ -191,6 +192,7 @@ namespace Script.Addressable
 				else
 				{
 					_result = default(T);
+					Addressables.Release(load);
 					onError?.Invoke();
 				}
 			};

@@ -39,6 +39,7 @@ namespace Dranonor.Class.Audio
                 get => new PlayParam
                 {
                     Volume     = _volume,
+                    Pitch      = _pitch,
                     LoopFlg    = _loop,
                     StartTime  = _time,
                     ID         = _id
@@ -247,12 +248,12 @@ namespace Dranonor.Class.Audio
                 if (rePlayParam.ID != "" && audioComponent.ID != rePlayParam.ID)
                     continue;
                 if(audioComponent.IsFading) continue;
+                audioComponent.MyVolume = rePlayParam.MyVolume;
                 audioComponent.FadeReset();
                 if (rePlayParam.FadeInTime != 0f)
                 {
                     audioComponent.FadeIn(rePlayParam.FadeInTime);
                 }
-                audioComponent.MyVolume = rePlayParam.MyVolume;
                 audioComponent.audioSource.Play();
             }
         }

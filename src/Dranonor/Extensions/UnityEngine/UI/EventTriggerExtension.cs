@@ -31,6 +31,8 @@ namespace Dranonor.Extensions.UnityEngine.UI
             EventTrigger.Entry entryFirst = self.triggers.FirstOrDefault(x => x.eventID == eventType);
             if (entryFirst == null)
                 self.triggers.Add(entry);
+            else
+                entryFirst.callback = entry.callback;
 
         }
 

@@ -57,12 +57,9 @@ namespace Dranonor.Extensions.UnityEngine.UI
         public static Vector2 GetCanvasAnchoredPostion(this RectTransform self)
         {
             Vector2 pos = self.anchoredPosition;
-            //1で初期化
-            Vector2 scale = new Vector2(1, 1);
             for (var parent = self.transform.parent as RectTransform; parent != null; parent = parent.transform.parent as RectTransform)
             {
-                pos += Vector2.Scale(parent.anchoredPosition, scale);
-                scale = Vector2.Scale(scale, parent.transform.localScale);
+                pos = Vector2.Scale(pos, parent.transform.localScale) + parent.anchoredPosition;
             }
 
             return pos;

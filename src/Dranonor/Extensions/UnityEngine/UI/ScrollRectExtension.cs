@@ -100,7 +100,7 @@ namespace Dranonor.Extensions.UnityEngine.UI
             var viewportHeight = scrollRect.viewport.rect.height;
 
             // スクロール可能かどうか、ビューポートの高さが、内容よりも高い場合はスクロール不可
-            if (contentHeight < viewportHeight) return 0f;
+            if (contentHeight <= viewportHeight) return 0f;
 
             // 画面上部に主役を持ってくるように
             var pos = contentHeight + GetPosY(transform) + transform.rect.height * align;

@@ -15,7 +15,8 @@ namespace _myProject.Script._NLib.N_Lib.UnityEngine
 
 		private void Awake()
 		{
-			allSettingDatas[0].SetActiveObjectData();
+			if (allSettingDatas.Count > 0)
+				allSettingDatas[0].SetActiveObjectData();
 		}
 	}
 
