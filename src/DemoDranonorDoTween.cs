@@ -5,7 +5,7 @@ using UnityEngine;
 public class DemoDranonorDoTween : MonoBehaviour
 {
     public GameObject testObject;
-    bool ckbool1;
+    bool moveRight;
 
     /// <summary>
     /// Each press switches between moving to x=400 over 2 s and to x=-400 over 1 s. Only this
@@ -13,7 +13,7 @@ public class DemoDranonorDoTween : MonoBehaviour
     /// </summary>
     public void TestDoTweenBtn1()
     {
-        if (ckbool1)
+        if (moveRight)
         {
             testObject.transform.DOLocalMoveX(400, 2).SetTargetId(testObject, "test");
         }
@@ -21,16 +21,16 @@ public class DemoDranonorDoTween : MonoBehaviour
         {
             testObject.transform.DOLocalMoveX(-400, 1).SetTargetId(testObject, "test");
         }
-        ckbool1 = !ckbool1;
+        moveRight = !moveRight;
 
     }
 
     /// <summary>
-    /// Shares ckbool1 with TestDoTweenBtn1, so both buttons toggle the same direction.
+    /// Shares moveRight with TestDoTweenBtn1, so both buttons toggle the same direction.
     /// </summary>
     public void TestDoTweenBtn2()
     {
-        if (ckbool1)
+        if (moveRight)
         {
             testObject.transform.DOLocalMoveX(400, 2);
         }
@@ -38,6 +38,6 @@ public class DemoDranonorDoTween : MonoBehaviour
         {
             testObject.transform.DOLocalMoveX(-400, 1);
         }
-        ckbool1 = !ckbool1;
+        moveRight = !moveRight;
     }
 }

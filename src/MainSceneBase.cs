@@ -64,8 +64,8 @@ public class MainSceneBase : SceneBase<MainSceneBase.Param>
 
             // Copy of the loop index, so each listener captures its own slot and not the final
             // value of i.
-            int i2 = i;
-            uiButtons[i].Button.onClick.AddListener(() => { PlayVideo(i2); });
+            int slot = i;
+            uiButtons[i].Button.onClick.AddListener(() => { PlayVideo(slot); });
             videoPlayers[i].loopPointReached += VideoEndAction;
         }
 

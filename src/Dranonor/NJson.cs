@@ -25,23 +25,23 @@ namespace Dranonor
         /// <returns></returns>
         public static T ReadJsonAppFile<T>(string filepath)
         {
-            FileInfo f1 = new FileInfo(Application.dataPath + "/" + filepath);
-            string SavejsonData = "";
+            FileInfo fileInfo = new FileInfo(Application.dataPath + "/" + filepath);
+            string jsonData = "";
             
             try
             {
-                using (StreamReader sr = new StreamReader(f1.OpenRead(), Encoding.UTF8))
+                using (StreamReader sr = new StreamReader(fileInfo.OpenRead(), Encoding.UTF8))
                 {
-                    SavejsonData = sr.ReadToEnd();
+                    jsonData = sr.ReadToEnd();
                 }
             }
             catch (Exception e)
             {
                 Debug.Log(e.Message);
-                SavejsonData = JsonUtility.ToJson(default(T));
+                jsonData = JsonUtility.ToJson(default(T));
             }
 
-            return JsonUtility.FromJson<T>(SavejsonData);
+            return JsonUtility.FromJson<T>(jsonData);
         }
 
         /// <summary>

@@ -48,20 +48,20 @@ namespace Dranonor
         public virtual void OnAwake()
         {
             //EventTrigger Aタイプ
-            EventTrigger.Entry fangenter = new EventTrigger.Entry();
-            fangenter.eventID = EventTriggerType.Submit;
-            fangenter.callback.AddListener(SubmitEventData);
-            eventTrigger.triggers.Add(fangenter);
+            EventTrigger.Entry submitEntry = new EventTrigger.Entry();
+            submitEntry.eventID = EventTriggerType.Submit;
+            submitEntry.callback.AddListener(SubmitEventData);
+            eventTrigger.triggers.Add(submitEntry);
 
-            EventTrigger.Entry fangenter2 = new EventTrigger.Entry();
-            fangenter2.eventID = EventTriggerType.Select;
-            fangenter2.callback.AddListener(SelectEventData);
-            eventTrigger.triggers.Add(fangenter2);
+            EventTrigger.Entry selectEntry = new EventTrigger.Entry();
+            selectEntry.eventID = EventTriggerType.Select;
+            selectEntry.callback.AddListener(SelectEventData);
+            eventTrigger.triggers.Add(selectEntry);
 
-            EventTrigger.Entry fangenter3 = new EventTrigger.Entry();
-            fangenter3.eventID = EventTriggerType.Deselect;
-            fangenter3.callback.AddListener(DeSelectEventData);
-            eventTrigger.triggers.Add(fangenter3);
+            EventTrigger.Entry deselectEntry = new EventTrigger.Entry();
+            deselectEntry.eventID = EventTriggerType.Deselect;
+            deselectEntry.callback.AddListener(DeSelectEventData);
+            eventTrigger.triggers.Add(deselectEntry);
         }
 
         /// <summary>

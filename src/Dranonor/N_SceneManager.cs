@@ -88,9 +88,9 @@ namespace Dranonor
         public void LoadingSceneStart<T>(T parameter, Action<float> loadingAction = null) where T : SceneParam, new()
         {
             //ローディング画面を開始し、裏でシーンを読み込む（読み込んだら読み込み完了）
-            IEnumerator LoadingSceneStartPublic(T constantParamgetScene)
+            IEnumerator LoadingSceneStartPublic(T constantParam)
             {
-                _loadingOperation = SceneManager.LoadSceneAsync( constantParamgetScene.SceneName, LoadSceneMode.Additive); // 非同期で次のシーンをロードする
+                _loadingOperation = SceneManager.LoadSceneAsync( constantParam.SceneName, LoadSceneMode.Additive); // 非同期で次のシーンをロードする
 
                 _loadingOperation.allowSceneActivation = false; //シーンが切り替わるタイミングを操作できるようにする
 

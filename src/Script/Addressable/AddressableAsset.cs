@@ -34,10 +34,10 @@ namespace Script.Addressable
 			AsyncOperationHandle<UnityEngine.AddressableAssets.ResourceLocators.IResourceLocator> handle
 				= Addressables.InitializeAsync();
 
-			handle.Completed += (var) =>
+			handle.Completed += (completed) =>
 			{
 				_isInitialized = true;
-				paths = var.Result.Keys.Select(v => v.ToString()).ToList();
+				paths = completed.Result.Keys.Select(v => v.ToString()).ToList();
 				foreach(var action in _onCompActions)
 				{
 					action();
@@ -100,8 +100,8 @@ namespace Script.Addressable
 
 		public static async void LoadMultipleSprite(string path, OnSpriteLoaded onSpriteLoaded = null)
 		{
-			var tl = Addressables.LoadAssetAsync<IList<Sprite>>(path);
-			var result = await tl.Task;
+			var handle = Addressables.LoadAssetAsync<IList<Sprite>>(path);
+			var result = await handle.Task;
 			onSpriteLoaded?.Invoke(result);
 		}
 	}
