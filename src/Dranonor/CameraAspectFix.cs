@@ -51,10 +51,10 @@ namespace Dranonor
             MathWidthFlg = (float)Screen.height / (float)Screen.width > (baseHeight / baseWidth) ? true : false;
             foreach (CanvasScaler canvasScaler in canvasList)
             {
-                float flg = 1f;
+                float match = 1f;
                 //画面が縦長（主に3:4とか）に対応するために横固定。
-                if (MathWidthFlg) flg = 0;
-                canvasScaler.matchWidthOrHeight = flg;
+                if (MathWidthFlg) match = 0;
+                canvasScaler.matchWidthOrHeight = match;
             }
             _saveWidth = Screen.width;
             _saveHeight = Screen.height;

@@ -55,8 +55,8 @@ namespace Dranonor.Extensions
     public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveAddX( this Transform target, float addValue, float duration, bool snapping = false )
     {
       // The end x is read once at call time, e.g. x 2 with addValue 3 tweens to 5.
-      float fromValue = target.localPosition.x + addValue;
-      var t = DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3( fromValue, 0, 0 ), duration);
+      float toValue = target.localPosition.x + addValue;
+      var t = DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3( toValue, 0, 0 ), duration);
       // Only x is tweened, so the zero y and z above have no effect.
       t.SetOptions(AxisConstraint.X, snapping)
         .SetTarget(target);
@@ -64,8 +64,8 @@ namespace Dranonor.Extensions
     }
     public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveAddY( this Transform target, float addValue, float duration, bool snapping = false )
     {
-      float fromValue = target.localPosition.y + addValue;
-      var t = DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3( 0, fromValue, 0 ), duration);
+      float toValue = target.localPosition.y + addValue;
+      var t = DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3( 0, toValue, 0 ), duration);
       // Only y is tweened, so the zero x and z above have no effect.
       t.SetOptions(AxisConstraint.Y, snapping)
         .SetTarget(target);

@@ -293,13 +293,13 @@ namespace Dranonor.Class.Audio
         {
             foreach (AudioComponent audioComponent in _audioComponents)
             {
-                bool flg = false;
+                bool skip = false;
                 if (stopParam.ID != "")
                 {
-                    flg = audioComponent.ID != stopParam.ID;
+                    skip = audioComponent.ID != stopParam.ID;
                 }
 
-                if (flg) continue;
+                if (skip) continue;
                 if (stopParam.FadeOutTime != 0f)
                 {
                     audioComponent.IsDelFlg = false;
@@ -334,13 +334,13 @@ namespace Dranonor.Class.Audio
         {
             foreach (AudioComponent audioComponent in _audioComponents)
             {
-                bool flg = false;
+                bool skip = false;
                 if (delParam.ID != "")
                 {
-                    flg = audioComponent.ID != delParam.ID;
+                    skip = audioComponent.ID != delParam.ID;
                 }
 
-                if (flg) continue;
+                if (skip) continue;
                 if (delParam.FadeOutTime != 0f)
                 {
                     audioComponent.IsDelFlg = true;
