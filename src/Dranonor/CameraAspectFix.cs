@@ -48,7 +48,7 @@ namespace Dranonor
         {
             if (_saveWidth == Screen.width && _saveHeight == Screen.height) return;
 
-            MathWidthFlg = (float)Screen.height / (float)Screen.width > (baseHeight / baseWidth) ? true : false;
+            MathWidthFlg = (float)Screen.height / Screen.width > (baseHeight / baseWidth);
             foreach (CanvasScaler canvasScaler in canvasList)
             {
                 float match = 1f;
@@ -61,7 +61,7 @@ namespace Dranonor
 
             if (!cameraRectCngFlg) return;
 
-            float force = Mathf.Min((float)Screen.height / baseHeight, (float)Screen.width / baseWidth);
+            float force = Mathf.Min(Screen.height / baseHeight, Screen.width / baseWidth);
             float resizeWidth = baseWidth * force / Screen.width;
             float resizeHeight = baseHeight * force / Screen.height;
             _camera.rect = new Rect((1 - resizeWidth) * 0.5f, (1 - resizeHeight) * 0.5f, resizeWidth, resizeHeight);

@@ -12,7 +12,7 @@ namespace Dranonor {
             base.CameraUIRectChange();
             RenderTexture target = new RenderTexture(Screen.width, Screen.height, 0);
             mainCamera.targetTexture = target;
-            float force = Mathf.Min((float)Screen.height / baseHeight, (float)Screen.width / baseWidth);
+            float force = Mathf.Min(Screen.height / baseHeight, Screen.width / baseWidth);
             float resizeWidth = baseWidth * force / Screen.width;
             float resizeHeight = baseHeight * force / Screen.height;
             mainCamera.rect = new Rect((1 - resizeWidth) * 0.5f, (1 - resizeHeight) * 0.5f, resizeWidth, resizeHeight);

@@ -152,7 +152,7 @@ namespace Dranonor
                 NDebug.LogColor(typeof(T0).Name + "をSceneBaseに追加しました",Color.yellow);
             }
 
-            return ((T0)p);
+            return (T0)p;
         }
     }
 

@@ -36,8 +36,7 @@ namespace Dranonor.Extensions
       }
       var enu1 = selfDt.AsEnumerable();
       var enu2 = checkDt.AsEnumerable();
-      var bl = enu1.SequenceEqual( enu2, DataRowComparer.Default );
-      return bl;
+      return enu1.SequenceEqual( enu2, DataRowComparer.Default );
     }
   }
 }

@@ -187,7 +187,7 @@ namespace Dranonor.Class.Audio
         {
             // 重複しているゲームがあるか判断するL
             List<AudioComponent> sameAudioComponents = _audioComponents.Where(x => x.audioSource.clip != null && x.audioSource.isPlaying && x.audioSource.clip.name == audioClip.name).ToList();
-            if (sameAudioComponents.Count >= Singleton_MonoBehaviour<N_AudioManager>.Instance.DuplicateAudioCount)
+            if (sameAudioComponents.Count >= N_AudioManager.Instance.DuplicateAudioCount)
             {
                 // 一番再生時間が経過しているAudioComponentをオーディオタイムを０にする
                 sameAudioComponents.OrderByDescending(x => x.audioSource.time).ToList()[0].audioSource.time = 0;
